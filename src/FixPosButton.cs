@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves the listed buttons under this object and sets z to -20 so they sit in front of other scene
+/// objects.
+/// </summary>
+public class FixPosButton : MonoBehaviour
+{
+	[SerializeField]
+	private Transform[] button;
+	
+	private void Start()
+	{
+		// Delayed 0.2 s to let other layout code place the buttons first.
+		base.Invoke("SetPos", 0.2f);
+	}
+
+	private void SetPos()
+	{
+		foreach (Transform transform in this.button)
+		{
+			transform.SetParent(base.transform);
+			transform.position = new Vector3(transform.position.x, transform.position.y, -20f);
+		}
+	}
+}

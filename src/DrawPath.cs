@@ -30,7 +30,7 @@ public class DrawPath : MonoBehaviour {
 
     private void OnDrawGizmos() {
         if(isDrawRoad){
-			
+			DrawPathHelper(PosArray(), pathColor, false);
         }
     }
 	/// <summary>

@@ -189,6 +189,7 @@ public class GameController : MonoBehaviour
 
     private void UnlockAchievement(int idIndex)
     {
+        OnlineManager.UnlockAchievement(idAchievement[idIndex]);
     }
 
     public void SetNumberWaveMax(int numberWave)

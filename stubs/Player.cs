@@ -112,7 +112,7 @@ namespace UnityEngine
 					Call(b, "Start", null);
 				}
 			}
-			if (Input.GetMouseButtonDown(0)) PressAt(Input.mousePosition);
+			InputMessages();
 			foreach (MonoBehaviour b in Behaviours()) if (Runs(b)) Call(b, "FixedUpdate", null);
 			foreach (Rigidbody2D body in Components<Rigidbody2D>())
 			{
@@ -153,20 +153,36 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		/// <summary>A press: OnMouseDown to the object it hits, and a UIButton's onClick.</summary>
-		static void PressAt(Vector3 screen)
+		static UIButton pressedButton;
+
+		/// <summary>The object a press at this screen point hits, through the cameras from the top one down.</summary>
+		static GameObject HitAt(Vector3 screen)
 		{
 			foreach (Camera cam in Components<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).OrderByDescending(c => c.depth))
 			{
 				RaycastHit hit;
-				if (!Physics.Raycast(cam.ScreenPointToRay(screen), out hit)) continue;
-				GameObject target = hit.collider.gameObject;
-				foreach (Component c in target.components.ToArray())
+				if (Physics.Raycast(cam.ScreenPointToRay(screen), out hit)) return hit.collider.gameObject;
+			}
+			return null;
+		}
+
+		/// <summary>A press sends OnMouseDown to the object it hits; a UIButton runs its onClick when the press ends on it, as NGUI clicks.</summary>
+		static void InputMessages()
+		{
+			if (Input.GetMouseButtonDown(0))
+			{
+				GameObject target = HitAt(Input.mousePosition);
+				pressedButton = target == null ? null : target.GetComponent<UIButton>();
+				if (target != null) foreach (Component c in target.components.ToArray())
 				{
-					if (c is UIButton) foreach (EventDelegate d in ((UIButton)c).onClick.ToArray()) d.Execute();
 					if (c is MonoBehaviour && ((MonoBehaviour)c).enabled) Call((MonoBehaviour)c, "OnMouseDown", null);
 				}
-				return;
+			}
+			if (Input.GetMouseButtonUp(0) && pressedButton != null)
+			{
+				GameObject target = HitAt(Input.mousePosition);
+				if (target != null && target == pressedButton.gameObject) foreach (EventDelegate d in pressedButton.onClick.ToArray()) d.Execute();
+				pressedButton = null;
 			}
 		}
 

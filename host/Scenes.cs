@@ -71,9 +71,9 @@ public static class Scenes
 
 	static AudioClip Clip(string name, float length = 0.5f) { return new AudioClip(name, length); }
 
-	static Camera MakeCamera(string name, float x, float depth, string tag = "Untagged")
+	static Camera MakeCamera(string name, float x, float depth, string tag = "Untagged", float z = -10f)
 	{
-		GameObject go = Make(name, null, x, 0f, -10f);
+		GameObject go = Make(name, null, x, 0f, z);
 		go.tag = tag;
 		Camera c = go.AddComponent<Camera>();
 		c.depth = depth;
@@ -82,7 +82,8 @@ public static class Scenes
 
 	static void BuildMenu()
 	{
-		Camera camera = MakeCamera("Main Camera", 0f, 0f, "MainCamera");
+		// Far enough back to see the buttons that FixPosButton brings forward to z -20.
+		Camera camera = MakeCamera("Main Camera", 0f, 0f, "MainCamera", -30f);
 		GameObject board = Make("MapBoard");
 		board.AddComponent<Rigidbody2D>();
 		for (int i = 1; i <= 5; i++)
@@ -92,8 +93,8 @@ public static class Scenes
 			Art(Make("Star", node, 0f, -0.6f), "StarNone");
 			Inactive(Make("Flag", node, 0f, 0.6f));
 		}
-		Art(Button("Defense99", board, 15f, 0f), "Defense99");
-		GameObject target = Make("Target", null, 0f, 0f, -0.5f);
+		Art(Button("Defense99", board, -1.5f, 2.5f), "Defense99");
+		GameObject target = Make("Target", board, 0f, 0f, -0.5f);
 		Art(target, "Target");
 		target.AddComponent<Animator>();
 		GameObject selectMap = Make("SelectMap");
@@ -128,10 +129,10 @@ public static class Scenes
 		Inspector.Set(swipe, "speed", 5f);
 		Inspector.Set(swipe, "force", 1f);
 		Inspector.Set(swipe, "selectMapObject", board);
-		Inspector.Set(swipe, "posAnchorLeft", Make("AnchorLeft", null, -20f, -10f).transform);
-		Inspector.Set(swipe, "posAnchorRight", Make("AnchorRight", null, 8f, 10f).transform);
-		Inspector.Set(swipe, "posMoveLeft", Make("MoveLeft", null, -12f, -6f).transform);
-		Inspector.Set(swipe, "posMoveRight", Make("MoveRight", null, 0f, 6f).transform);
+		Inspector.Set(swipe, "posAnchorLeft", Make("AnchorLeft", null, -20f, 0f).transform);
+		Inspector.Set(swipe, "posAnchorRight", Make("AnchorRight", null, 8f, 0f).transform);
+		Inspector.Set(swipe, "posMoveLeft", Make("MoveLeft", null, -12f, 0f).transform);
+		Inspector.Set(swipe, "posMoveRight", Make("MoveRight", null, 0f, 0f).transform);
 
 		GameObject sound = Make("SoundSceneBegin");
 		SoundSceneBegin soundScript = sound.AddComponent<SoundSceneBegin>();

@@ -261,6 +261,18 @@ namespace UnityEngine
 		}
 
 		public void Stop() { playing = false; }
+
+		/// <summary>Turning the source off silences what it plays.</summary>
+		public override bool enabled
+		{
+			get { return base.enabled; }
+			set
+			{
+				if (!value && isPlaying) Player.Print("sound: " + name + " stops " + clip.name);
+				if (!value) playing = false;
+				base.enabled = value;
+			}
+		}
 	}
 
 	/// <summary>

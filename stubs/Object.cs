@@ -135,7 +135,8 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		bool enabledValue = true;
+		public virtual bool enabled { get { return enabledValue; } set { enabledValue = value; } }
 	}
 
 	public class Transform : Component

@@ -33,7 +33,22 @@ public static class Run
 		AndroidJavaObject.installedPackages.Clear();
 		OnlineManager.scores.Clear();
 		OnlineManager.achievements.Clear();
+		Scenes.Install();
 	}
+
+	/// <summary>A fresh start with these saved ints, then the scene loaded as the player loads it and its first frame.</summary>
+	public static void Start(string scene, params object[] prefs)
+	{
+		Fresh();
+		for (int i = 0; i < prefs.Length; i += 2) PlayerPrefs.SetInt((string)prefs[i], (int)prefs[i + 1]);
+		Player.LoadScene(scene);
+		Player.RunFrame();
+	}
+
+	public static GameObject Find(string name) { return Player.Find(name); }
+	public static void Tap(string name) { Program.Tap(Program.ScreenPointOf(name)); }
+	public static void Wait(float seconds) { Player.RunSeconds(seconds); }
+	public static T Field<T>(object target, string field) { return (T)Inspector.Get(target, field); }
 
 	public static bool Printed(string text) { return Player.Output.Any(l => l.Contains(text)); }
 }

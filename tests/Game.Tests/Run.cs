@@ -48,6 +48,30 @@ public static class Run
 	public static GameObject Find(string name) { return Player.Find(name); }
 	public static void Tap(string name) { Program.Tap(Program.ScreenPointOf(name)); }
 	public static void Wait(float seconds) { Player.RunSeconds(seconds); }
+	public static string Text(string name) { return Find(name).GetComponent<TextMesh>().text; }
+	public static string Label(string name) { return Find(name).GetComponent<UILabel>().text; }
+
+	/// <summary>Runs frames until the condition holds; false when it did not within the time.</summary>
+	public static bool Until(System.Func<bool> condition, float maxSeconds)
+	{
+		for (float t = 0f; t < maxSeconds; t += Player.FrameStep)
+		{
+			if (condition()) return true;
+			Player.RunFrame();
+		}
+		return condition();
+	}
+
+	/// <summary>GamePlay on the map with these waves ("sort:count:time", waves split by '|').</summary>
+	public static void Play(int map, string waves = null)
+	{
+		Fresh();
+		PlayerPrefs.SetInt("Map", map);
+		Scenes.nextWaves = waves;
+		Player.LoadScene("GamePlay");
+		Player.RunFrame();
+	}
+
 	public static T Field<T>(object target, string field) { return (T)Inspector.Get(target, field); }
 
 	public static bool Printed(string text) { return Player.Output.Any(l => l.Contains(text)); }

@@ -243,9 +243,9 @@ public static class Scenes
 		TextMesh musicText = PanelButton(names.soundTrack, settings, -1.5f, 1.5f);
 		TextMesh moneyText = PanelButton(names.getMoney, settings, 1.5f, 1.5f);
 		TextMesh healthText = PanelButton(names.getHealth, settings, 4.5f, 1.5f);
-		PanelButton(names.leaderBoard, settings, 0f, 3.5f);
+		PanelButton(names.leaderBoard, settings, 0f, -2.5f);
 		GameObject screenShot = Inactive(Make("ScreenShotButton", panelRoot));
-		PanelButton(names.takeScreenShot, screenShot, 7f, 4f);
+		PanelButton(names.takeScreenShot, screenShot, 7f, -3f);
 		GameObject flash = Make("ScreenFlash", panelRoot, 0f, 0f, -5f);
 		Art(flash, "Flash").color = new Color(1f, 1f, 1f, 0f);
 		GameObject closing = Inactive(Make("WellComeClose", panelRoot, 0f, 0f, -6f));

@@ -168,9 +168,8 @@ public class CreatMap : MonoBehaviour
 		}
 			
 		string wave = "Wave" + wIndex + "\n";
-		// Starts at 1 and stops before numberSortEnemy, so type numberSortEnemy itself is never
-		// written.
-		for (int i = 1; i < numberSortEnemy; i++) {
+		// Every sort from 1 to numberSortEnemy, the top one that LiRandomEnemy can pick included.
+		for (int i = 1; i <= numberSortEnemy; i++) {
 			int count = 0;
 
 			foreach (var item in lesEnemyWave) {

@@ -36,4 +36,11 @@ public class CreatMapTests
 			}
 		}
 	}
+
+	[Fact]
+	public void J25_TheTopSortIsWrittenToo()
+	{
+		CrateDataMap data = Generate(4, 500, 3, 2);
+		Assert.Contains(data.parameterMap, wave => wave.lisEnemySortInWave.Exists(e => e.enemySort == 2));
+	}
 }

@@ -138,12 +138,12 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-		readonly List<KeyValuePair<string, KeyValuePair<string, float>>> clipEvents = new List<KeyValuePair<string, KeyValuePair<string, float>>>();
+		readonly List<(string parameter, string message, float delay)> clipEvents = new List<(string parameter, string message, float delay)>();
 
 		/// <summary>Host control: when bool parameter turns true, send message after delay seconds (game time).</summary>
 		public void AddClipEvent(string boolParameter, string message, float delay)
 		{
-			clipEvents.Add(new KeyValuePair<string, KeyValuePair<string, float>>(boolParameter, new KeyValuePair<string, float>(message, delay)));
+			clipEvents.Add((boolParameter, message, delay));
 		}
 
 		public void SetBool(string name, bool value)
@@ -151,11 +151,11 @@ namespace UnityEngine
 			bool was = GetBool(name);
 			parameters[name] = value;
 			if (!value || was) return;
-			foreach (var e in clipEvents.Where(e => e.Key == name))
+			foreach (var e in clipEvents.Where(e => e.parameter == name))
 			{
-				string message = e.Value.Key;
+				string message = e.message;
 				MonoBehaviour owner = gameObject.GetComponent<MonoBehaviour>();
-				if (owner != null) Player.AddInvoke(owner, message, () => gameObject.SendMessage(message), e.Value.Value, -1f);
+				if (owner != null) Player.AddInvoke(owner, message, () => gameObject.SendMessage(message), e.delay, -1f);
 				else gameObject.SendMessage(message);
 			}
 		}
@@ -189,12 +189,8 @@ namespace UnityEngine
 			this.height = height;
 		}
 
-		/// <summary>Reads the screen, which here is blank: only the pixel count is known.</summary>
-		public int pixelsRead { get; private set; }
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-			pixelsRead = (int)(Math.Min(source.width, width - destX) * Math.Min(source.height, height - destY));
-		}
+		/// <summary>Reads the screen, which here is blank, so the texture stays blank.</summary>
+		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}
 

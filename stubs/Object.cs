@@ -83,7 +83,7 @@ namespace UnityEngine
 			{
 				if (activeInHierarchy) Player.AwakeUnder(this);
 			}
-			else Player.StopCoroutinesUnder(this);
+			else Player.StopInactiveCoroutines();
 		}
 
 		public T GetComponent<T>() where T : class
@@ -193,7 +193,7 @@ namespace UnityEngine
 			}
 			if (gameObject.inScene && wasActive != gameObject.activeInHierarchy)
 			{
-				if (wasActive) Player.StopCoroutinesUnder(gameObject);
+				if (wasActive) Player.StopInactiveCoroutines();
 				else Player.AwakeUnder(gameObject);
 			}
 		}
@@ -326,7 +326,7 @@ namespace UnityEngine
 				bool engine = IsEngineType(t);
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsNotSerialized) continue;
+					if (typeof(Delegate).IsAssignableFrom(f.FieldType) || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
 					if (!engine && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 					object value = f.GetValue(from);
 					if (engine) f.SetValue(to, CopyEngineValue(value, map));
@@ -370,7 +370,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if ((f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && !f.IsNotSerialized && Serializable(f.FieldType))
+					if ((f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && !f.IsDefined(typeof(NonSerializedAttribute), false) && Serializable(f.FieldType))
 						f.SetValue(copy, CopyValue(f.GetValue(value), f.FieldType, map));
 				}
 			}

@@ -207,7 +207,8 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) AwakeObject(child.gameObject);
 		}
 
-		internal static void StopCoroutinesUnder(GameObject go)
+		/// <summary>Ends the coroutines of scripts whose object is no longer active.</summary>
+		internal static void StopInactiveCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
 			{

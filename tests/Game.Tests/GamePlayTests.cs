@@ -160,6 +160,9 @@ public class GamePlayTests
 		before = enemy.position;
 		Run.Wait(1f);
 		Assert.Equal(before, enemy.position);
+		Time.timeScale = 2f;
+		Run.Wait(1f);
+		Assert.Equal(2f * 0.0068f * 1.156f * 60f, Vector3.Distance(before, enemy.position), 1);
 		Time.timeScale = 1f;
 		Assert.True(Run.Until(() => Run.Find("Alarm").activeSelf, 40f));
 		Assert.True(Vector2.Distance(enemy.position, script.pos_Lis[script.pos_Lis.Count - 1]) >= 4.6f);

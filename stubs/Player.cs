@@ -207,7 +207,7 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.children.ToArray()) AwakeObject(child.gameObject);
 		}
 
-		/// <summary>Ends the coroutines of scripts whose object is no longer active.</summary>
+		/// <summary>Ends the coroutines of scripts that are destroyed or whose object is no longer active.</summary>
 		internal static void StopInactiveCoroutines()
 		{
 			foreach (Coroutine c in coroutines.ToArray())
@@ -235,8 +235,7 @@ namespace UnityEngine
 				c.destroyed = true;
 				c.gameObject.components.Remove(c);
 			}
-			foreach (Coroutine c in coroutines) if (c.owner.destroyed) c.done = true;
-			coroutines.RemoveAll(c => c.done);
+			StopInactiveCoroutines();
 			invokes.RemoveAll(i => i.owner != null && i.owner.destroyed);
 		}
 

@@ -86,7 +86,8 @@ public static class Scenes
 		Camera camera = MakeCamera("Main Camera", 0f, 0f, "MainCamera", -30f);
 		GameObject board = Make("MapBoard");
 		board.AddComponent<Rigidbody2D>();
-		for (int i = 1; i <= 5; i++)
+		// A node for each of GamePlay's maps, and one more, locked, for the MapMax that winning the last map records.
+		for (int i = 1; i <= MapCount + 1; i++)
 		{
 			GameObject node = Button(i.ToString(), board, (i - 1) * 3f, 0f);
 			Art(node, "MapLocked");
@@ -129,9 +130,11 @@ public static class Scenes
 		Inspector.Set(swipe, "speed", 5f);
 		Inspector.Set(swipe, "force", 1f);
 		Inspector.Set(swipe, "selectMapObject", board);
-		Inspector.Set(swipe, "posAnchorLeft", Make("AnchorLeft", null, -20f, 0f).transform);
+		// Released, the row eases back to show its last node at x 0 at the most; dragged, it goes 8 further.
+		float lastNode = MapCount * 3f;
+		Inspector.Set(swipe, "posAnchorLeft", Make("AnchorLeft", null, -lastNode - 8f, 0f).transform);
 		Inspector.Set(swipe, "posAnchorRight", Make("AnchorRight", null, 8f, 0f).transform);
-		Inspector.Set(swipe, "posMoveLeft", Make("MoveLeft", null, -12f, 0f).transform);
+		Inspector.Set(swipe, "posMoveLeft", Make("MoveLeft", null, -lastNode, 0f).transform);
 		Inspector.Set(swipe, "posMoveRight", Make("MoveRight", null, 0f, 0f).transform);
 
 		GameObject sound = Make("SoundSceneBegin");
@@ -243,6 +246,9 @@ public static class Scenes
 		TextMesh musicText = PanelButton(names.soundTrack, settings, -1.5f, 1.5f);
 		TextMesh moneyText = PanelButton(names.getMoney, settings, 1.5f, 1.5f);
 		TextMesh healthText = PanelButton(names.getHealth, settings, 4.5f, 1.5f);
+		// The reward notes point at these two buttons and close with the panel.
+		GameObject noteHealth = Inactive(Make("NoteGetHealth", settings, 4.5f, 2.5f));
+		GameObject noteMoney = Inactive(Make("NoteGetMoney", settings, 1.5f, 2.5f));
 		PanelButton(names.leaderBoard, settings, 0f, -2.5f);
 		GameObject screenShot = Inactive(Make("ScreenShotButton", panelRoot));
 		PanelButton(names.takeScreenShot, screenShot, 7f, -3f);
@@ -373,7 +379,7 @@ public static class Scenes
 		Inspector.Set(Make("TestTime").AddComponent<TestTimeDeltatime>(), "maxTime", 30);
 		Make("Tutorial").AddComponent<Tutorial>();
 		GameObject notes = Make("TutorialVideo", panelRoot, 0f, -4f);
-		Inspector.Set(notes.AddComponent<TutorialVideo>(), "objNote", new[] { Inactive(Make("NoteGetHealth", notes)), Inactive(Make("NoteGetMoney", notes)), Inactive(Make("NoteSetting", notes)) });
+		Inspector.Set(notes.AddComponent<TutorialVideo>(), "objNote", new[] { noteHealth, noteMoney, Inactive(Make("NoteSetting", notes)) });
 		MenuButtonParameter colours = Make("MenuButtonParameter").AddComponent<MenuButtonParameter>();
 		Inspector.Set(colours, "colorTextNormal", new Color(1f, 1f, 1f));
 		Inspector.Set(colours, "colorTextCanChose", new Color(1f, 0.9f, 0f));

@@ -72,6 +72,7 @@ public class ControlsTests
 		Assert.Equal(0f, Time.timeScale);
 		Run.Tap("ButtonSetting");
 		Assert.False(Run.Find("YouLose").activeSelf);
+		Assert.False(Run.Find("NoteGetHealth").activeInHierarchy || Run.Find("NoteGetMoney").activeInHierarchy);
 		Assert.Equal(1f, Time.timeScale);
 		Input.SetKey(KeyCode.Escape, true);
 		Player.RunFrame();

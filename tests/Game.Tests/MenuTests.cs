@@ -28,6 +28,15 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void J1_BoardHoldsTheMapMaxThatWinningTheLastMapRecords()
+	{
+		Run.Start("Menu", "MapMax", Scenes.MapCount + 1);
+		for (int i = 1; i <= Scenes.MapCount; i++) Assert.Equal("MapFinished", SpriteOf(i.ToString()).name);
+		Assert.Equal("MapTarget", SpriteOf((Scenes.MapCount + 1).ToString()).name);
+		Assert.Equal(Node(Scenes.MapCount + 1).position, Run.Find("Target").transform.position);
+	}
+
+	[Fact]
 	public void J2_PlayOpensMapSelection()
 	{
 		Run.Start("Menu");

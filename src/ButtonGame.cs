@@ -94,6 +94,11 @@ public class ButtonGame : MonoBehaviour
 	private RaycastHit hit;
 	private RaycastHit hitBuyFireCreacker;
 	private float t1;
+	/// <summary>
+	/// True from a screenshot's capture to its share, so a second tap cannot run a flash of its own
+	/// against it.
+	/// </summary>
+	private bool isScreenShot;
 	private Color colorObjDefault = new Color(1f, 1f, 1f, 1f);
 	public bool isBuyOnce;
 	private int numberFC7;
@@ -363,15 +368,10 @@ public class ButtonGame : MonoBehaviour
 
 	private void OnApplicationPause(bool isPause)
 	{
-		// Going to background toggles settings either way, so returning with settings already open
-		// closes them.
+		// Going to background opens settings, and leaves them open when they already are.
 		if (isPause)
 		{
 			if (!this.isSetting)
-			{
-				this.ButtonSetting();
-			}
-			else
 			{
 				this.ButtonSetting();
 			}
@@ -439,9 +439,9 @@ public class ButtonGame : MonoBehaviour
 		{
 			return;
 		}
-		// Escape is checked with GetKey, so t1 throttles the toggle to once per 0.1 s of real time
-		// while the key is held.
-		if (Time.realtimeSinceStartup > this.t1 && Input.GetKey(KeyCode.Escape))
+		// Escape toggles once a press, however long the key is held, and t1 throttles the toggle
+		// to once per 0.1 s of real time.
+		if (Time.realtimeSinceStartup > this.t1 && Input.GetKeyDown(KeyCode.Escape))
 		{
 			this.t1 = Time.realtimeSinceStartup + 0.1f;
 			if (!this.isSetting)
@@ -453,7 +453,7 @@ public class ButtonGame : MonoBehaviour
 				this.ButtonSetting();
 			}
 		}
-		if (GameController.isEndGame && Input.GetKey(KeyCode.Escape))
+		if (GameController.isEndGame && Input.GetKeyDown(KeyCode.Escape))
 		{
 			this.ButtonBack();
 		}
@@ -676,6 +676,11 @@ public class ButtonGame : MonoBehaviour
 
 	private IEnumerator UploadPNG()
 	{
+		if (this.isScreenShot)
+		{
+			yield break;
+		}
+		this.isScreenShot = true;
 		yield return new WaitForEndOfFrame();
 		this.CallSoundPlaySingle(this.clipTakeScreenShot);
 		int width = Screen.width;
@@ -703,7 +708,9 @@ public class ButtonGame : MonoBehaviour
 			}
 		}
 		AndroidSocialGate.StartShareIntent(string.Empty, "https://www.facebook.com/DrabeviaGames", tex, string.Empty);
+		this.isScreenShot = false;
 		yield return null;
+		UnityEngine.Object.Destroy(tex);
 		yield break;
 	}
 

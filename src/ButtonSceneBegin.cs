@@ -88,9 +88,9 @@ public class ButtonSceneBegin : MonoBehaviour {
 			checkClickWhenPause = 0;
 			corCheckShowFull = StartCoroutine (CheckTouchScreen ());
 		}
-        // Escape is accepted once per 0.3 s. It toggles the popup between its two positions, and
-        // hiding the menu clears any pending map tap.
-        if (Time.time > t1 && Input.GetKey(KeyCode.Escape))
+        // Escape is accepted once a press and once per 0.3 s. It toggles the popup between its two
+        // positions, and hiding the menu clears any pending map tap.
+        if (Time.time > t1 && Input.GetKeyDown(KeyCode.Escape))
         {
             t1 = Time.time + 0.3f;
             if(corPobUpQuit != null)
@@ -138,9 +138,9 @@ public class ButtonSceneBegin : MonoBehaviour {
                         int index = 1;
                         // On a non-numeric name, TryParse sets index to 0, overriding the 1 above.
                         int.TryParse (objChil.name, out index);
-                        // Only maps up to the unlocked MapMax (default 1) can be chosen, and only
-                        // while map selection is open.
-                        if (index <= PlayerPrefs.GetInt ("MapMax", 1) && SelectMap.GetComponent <Animator> ().GetBool ("isSelectMap")) {
+                        // Only maps from 1 up to the unlocked MapMax (default 1) can be chosen, and
+                        // only while map selection is open.
+                        if (index >= 1 && index <= PlayerPrefs.GetInt ("MapMax", 1) && SelectMap.GetComponent <Animator> ().GetBool ("isSelectMap")) {
                             PlaySoundSingle (clipButton);
                             target.transform.position = objChil.transform.position;
                             target.GetComponent <Animator> ().SetBool ("isClicktarget", true);

@@ -12,6 +12,9 @@ public class ButtonScreenShotLeaderBoard : MonoBehaviour {
 	[SerializeField] typeB type;
 	[SerializeField] AudioClip clipTakeScreenShot;
 	[SerializeField] GameObject obj_WhenClickScreenShot;
+	// True from a screenshot's capture to its share, so a second tap cannot run a flash of its own
+	// against it.
+	bool isScreenShot;
 
 	private void OnMouseDown ()
 	{
@@ -39,6 +42,8 @@ public class ButtonScreenShotLeaderBoard : MonoBehaviour {
 	/// return an incomplete frame.
 	/// </summary>
 	IEnumerator UploadPNG() {  
+		if (isScreenShot) yield break;
+		isScreenShot = true;
 		yield return new WaitForEndOfFrame();  
 		CallSoundPlaySingle(clipTakeScreenShot);
 		int width = Screen.width;  
@@ -65,7 +70,9 @@ public class ButtonScreenShotLeaderBoard : MonoBehaviour {
 		// The texture is handed over after the flash, so the flash sprite is never in the captured
 		// image.
 		AndroidSocialGate.StartShareIntent(string.Empty, "https://www.facebook.com/ExampleGamesPage", tex, string.Empty);
+		isScreenShot = false;
 		yield return null;
+		Destroy(tex);
 	}  
 	void CallSoundPlaySingle(AudioClip c)
 	{

@@ -9,7 +9,7 @@ public class CameraController : MonoBehaviour {
 
 	private	void Start(){
 		instan = null;
-		if (instan) 
+		if (!instan) 
 			instan = this;
 		// On map 1, isOffHand stays false until something else sets it, so pan and zoom stay off
 		// while the hand shows.

@@ -110,11 +110,11 @@ public class CreatMap : MonoBehaviour
 		WriteFileText (i, enemyWave);
 
 		i = 2;
-		int moneyNext = 0;
+		int moneyNext = MoneyTotalEnemy (enemyWave);
 		do {
 			int moneyCurrent = MoneyTotalFireCracker (firCCracker);
 			// Budget is start money plus all kill rewards so far, minus the price of every tower
-			// bought; upgrades stay in the list, so each level's price is counted.
+			// bought; an upgraded tower counts the price of each level up to its own.
 			int MoneyRemain = moneyStart + moneyNext - moneyCurrent;
 
 			// Below 12 towers there is a one-in-three chance to buy new ones; otherwise only
@@ -193,6 +193,8 @@ public class CreatMap : MonoBehaviour
 		char[] charSplit = { '\n' };
 		char[] charSplit1 = { ':' };
 		string[] allLine = text.Split (charSplit);
+		// The generated waves replace any the asset held.
+		dataMap.parameterMap.Clear ();
 		for (int i = 0; i < allLine.Length; i++) {
 			if (allLine [i].Contains ("Wave")) {
 				continue;
@@ -245,8 +247,8 @@ public class CreatMap : MonoBehaviour
 			}
 		} else {
 			int count = 0;
-			// Upgrades add the next-level entry alongside the old one; count caps retries at 100
-			// when random picks hit a max-level or unaffordable tower.
+			// An upgrade replaces the tower's entry with the next-level one; count caps retries at
+			// 100 when random picks hit a max-level or unaffordable tower.
 			while (checkMoney(money, fCrackerPlaying) && count < 100){
 				count ++;
 				int index = UnityEngine.Random.Range (0, fCrackerPlaying.Count);
@@ -254,7 +256,7 @@ public class CreatMap : MonoBehaviour
 				if (fcPar != null) {
 					if (money >= fcPar.moneyBuy) {
 						money -= fcPar.moneyBuy;
-						fireCracker.Add (fcPar);
+						fireCracker [index] = fcPar;
 					}
 				}
 			}
@@ -295,8 +297,7 @@ public class CreatMap : MonoBehaviour
 		while (checkMoney(money, fCracker) && count <100) {
 			count ++;
 			int index = UnityEngine.Random.Range (0, fCracker.Count);
-			// Strict less-than: a tower costing exactly the remaining money is not bought here.
-			if (fCracker [index].moneyBuy < money) {
+			if (fCracker [index].moneyBuy <= money) {
 				fireCracker.Add (fCracker [index]);
 				money -= fCracker [index].moneyBuy;
 			}
@@ -326,7 +327,9 @@ public class CreatMap : MonoBehaviour
 	{
 		int money = 0;
 		foreach (var item in fCracker) {
-			money += item.moneyBuy;
+			for (int level = 1; level <= item.level; level++) {
+				money += FireCrackerLevel (item.name, level, fireCreacker).moneyBuy;
+			}
 		}
 		return money;
 	}

@@ -115,7 +115,7 @@ public class EnemyMoveController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pool size per sort is the total of the first matching entry in each wave. The enemies wait
+	/// Pool size per sort is the total of every matching entry in each wave. The enemies wait
 	/// off-screen at (100,100).
 	/// </summary>
 	private void CreatEnemyWhenStartGame(){
@@ -128,7 +128,6 @@ public class EnemyMoveController : MonoBehaviour {
 					if(a.lisEnemySortInWave[j].enemySort == i+1)
 					{
 						countEnemyEachMonster += a.lisEnemySortInWave[j].numberEnemy;
-						break;
 					}
 
 				}

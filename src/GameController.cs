@@ -278,9 +278,8 @@ public class GameController : MonoBehaviour
             if (type == "Win")
             {
                 int numberStar = GetStarMap();
-                // Stars are saved on every win, so a worse replay overwrites a better earlier
-                // score.
-                PlayerPrefs.SetInt("NumberStar" + mapIndex, numberStar);
+                // A replay keeps the better of its stars and the saved ones.
+                PlayerPrefs.SetInt("NumberStar" + mapIndex, Mathf.Max(numberStar, PlayerPrefs.GetInt("NumberStar" + mapIndex, 0)));
                 string[] nameButton = { buttonEndGame.nextMap, buttonEndGame.back, buttonEndGame.rate, buttonEndGame.faceBook };
                 // Button labels and names are set before the real-time wait so the panel is ready
                 // when it appears.

@@ -21,9 +21,9 @@ public class ObjMove : MonoBehaviour {
 				StopCoroutine(moveByLis_Cor);
 				moveByLis_Cor = null;
 			}
-			// An index beyond the registered DrawPaths returns empty lists, so the object
-			// deactivates after the delay.
-			int indexRoad = Random.Range(0, RoundController.instan.gameObject.transform.childCount);
+			// Any registered DrawPath, copies included; with none registered the lists are empty,
+			// so the object deactivates after the delay.
+			int indexRoad = Random.Range(0, RoundController.drawPathScript_Lis.Count);
 			moveByLis_Cor = StartCoroutine(MoveByList(RoundController.instan.GetPointOnRoad(indexRoad), RoundController.instan.GetRotateZ(indexRoad), speed_Float));
 		}else if(speed_Float < 0.01f && moveByLis_Cor != null)
 		{

@@ -62,8 +62,8 @@ public class SoundManager : MonoBehaviour
         {
             textButtonSoundTrack.text = "Music Off";
         }
-        // The interval is read only once here; later changes to rd inside RandomizeMusic do not
-        // retime the repeat, so music is checked every 23 seconds.
+        // Music is checked at once, then every rd seconds; RandomizeMusic retimes the repeat to each
+        // new track's rd.
         InvokeRepeating("RandomSoundTrack", 0f, rd);
         // Keeping this object across scenes is what lets one music and loop player outlive each
         // scene load.
@@ -352,9 +352,10 @@ public class SoundManager : MonoBehaviour
         if (!musicSource.isPlaying)
         {
             musicSource.clip = clip[randomClip];
-            // rd is set to the clip length plus 24 to 28 seconds, but the repeating timer has
-            // already fixed its interval.
+            // The next check comes after the clip length plus 24 to 28 seconds.
             rd = UnityEngine.Random.Range(clip[randomClip].length + 24f, clip[randomClip].length + 28f);
+            CancelInvoke("RandomSoundTrack");
+            InvokeRepeating("RandomSoundTrack", rd, rd);
             musicSource.Play();
         }
     }

@@ -144,6 +144,7 @@ namespace UnityEngine
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
+		public static int Max(int a, int b) { return Math.Max(a, b); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 		// Unity rounds halves to even.
 		public static float Round(float f) { return (float)Math.Round(f); }

@@ -231,9 +231,9 @@ namespace UnityEngine
 			}
 			else
 			{
-				Component c = (Component)o;
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
+				o.destroyed = true;
+				Component c = o as Component;
+				if (c != null) c.gameObject.components.Remove(c);
 			}
 			StopInactiveCoroutines();
 			invokes.RemoveAll(i => i.owner != null && i.owner.destroyed);
@@ -397,6 +397,7 @@ namespace UnityEngine
 		static Touch[] touches = new Touch[0];
 		static Touch[] nextTouches = new Touch[0];
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+		static HashSet<KeyCode> keysFrame = new HashSet<KeyCode>(), keysBefore = new HashSet<KeyCode>();
 
 		/// <summary>Host control: the fingers for the next frame. One finger also moves the mouse, as on a phone.</summary>
 		public static void SetTouches(params Touch[] fingers) { nextTouches = fingers; }
@@ -409,12 +410,16 @@ namespace UnityEngine
 			button = buttonBefore = false;
 			touches = nextTouches = new Touch[0];
 			keys.Clear();
+			keysFrame.Clear();
+			keysBefore.Clear();
 		}
 
 		internal static void Advance()
 		{
 			mouseBefore = mouse;
 			buttonBefore = button;
+			keysBefore = keysFrame;
+			keysFrame = new HashSet<KeyCode>(keys);
 			touches = nextTouches;
 			nextTouches = touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
 				.Select(t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToArray();
@@ -430,7 +435,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int b) { return b == 0 && button; }
 		public static bool GetMouseButtonDown(int b) { return b == 0 && button && !buttonBefore; }
 		public static bool GetMouseButtonUp(int b) { return b == 0 && !button && buttonBefore; }
-		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keysFrame.Contains(key) && !keysBefore.Contains(key); }
 		public static int touchCount { get { return touches.Length; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 

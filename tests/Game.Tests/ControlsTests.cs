@@ -81,6 +81,12 @@ public class ControlsTests
 		Program.Tap(Nothing);
 		Assert.False(Run.Find("YouLose").activeSelf);
 		Assert.Equal(1f, Time.timeScale);
+		// A back key held past the 0.1 s throttle is still one press.
+		Run.Wait(0.2f);
+		Input.SetKey(KeyCode.Escape, true);
+		Run.Wait(0.15f);
+		Input.SetKey(KeyCode.Escape, false);
+		Assert.True(Run.Find("YouLose").activeSelf);
 	}
 
 	[Fact]
@@ -245,9 +251,11 @@ public class ControlsTests
 		Run.Tap("Button_GetMoney");
 		Assert.Equal("418$", Run.Text("LabelMoney"));
 		Assert.True(Run.Printed("log: Chua Load Duoc video"));
+		// A second tap during the flash runs no flash of its own, so the share still comes.
+		Run.Tap("TakeScreenShot");
 		Run.Tap("TakeScreenShot");
 		Run.Wait(0.5f);
-		Assert.True(Run.Printed("share: https://www.facebook.com/DrabeviaGames image 1280x720"));
+		Assert.Equal(1, Count("share: https://www.facebook.com/DrabeviaGames image 1280x720"));
 	}
 
 	[Fact]
@@ -273,7 +281,7 @@ public class ControlsTests
 		AudioSource music = Run.Find("Music").GetComponent<AudioSource>();
 		music.Stop();
 		Player.Output.Clear();
-		Run.Wait(23.1f);
+		Run.Wait(Run.Field<float>(first, "rd") + 0.1f);
 		Assert.True(Run.Printed("sound: Music plays GameMusic"));
 	}
 
@@ -301,6 +309,7 @@ public class ControlsTests
 	{
 		Run.Play(2);
 		Run.Wait(0.2f);
+		Assert.Same(Cam.GetComponent<CameraController>(), CameraController.instan);
 		Assert.Equal(6f, Camera.main.orthographicSize, 3);
 		Program.Drag(new Vector2(640f, 200f), new Vector2(640f, 400f));
 		Assert.Equal(-200f * 12f / 720f, Cam.position.y, 2);

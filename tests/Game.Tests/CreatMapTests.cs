@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -35,6 +36,17 @@ public class CreatMapTests
 				Assert.Equal(times[entry.enemySort], entry.timeAppearEnemy);
 			}
 		}
+	}
+
+	[Fact]
+	public void J25_AnUpgradeRaisesItsTowerInPlace()
+	{
+		Generate(2, 200, 2, 8);
+		CreatMap creat = Run.Find("CreatMap").GetComponent<CreatMap>();
+		List<FireCreackerParameter> towers = new List<FireCreackerParameter> { creat.fireCreacker[0] };
+		object[] args = { "FireCrackerUp", 1000, towers, creat.fireCreacker };
+		typeof(CreatMap).GetMethod("LiChoseFires", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(creat, args);
+		Assert.Equal(new[] { 5 }, towers.Select(t => t.level));
 	}
 
 	[Fact]

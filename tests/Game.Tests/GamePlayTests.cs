@@ -122,6 +122,12 @@ public class GamePlayTests
 		Run.Tap("ButtonWave");
 		Assert.Equal("WAVE 2/2", Run.Text("LabelWave"));
 		Assert.Equal(4, Enemies.childCount);
+
+		// One sort in two groups of a wave: the pool holds both groups.
+		Run.Play(2, "1:2:1 2:1:1 1:2:1");
+		Run.Tap("ButtonWave");
+		Run.Wait(12f);
+		Assert.Equal(5, Enemies.childCount);
 	}
 
 	[Fact]
@@ -303,6 +309,17 @@ public class GamePlayTests
 		Run.Wait(10.1f);
 		Assert.NotEqual(start, mover.transform.position);
 		Assert.True(Run.Until(() => !mover.activeSelf, 30f));
+
+		// Each new speed picks a road among every template's copies, the second template's too.
+		int secondRoad = RoundController.instan.numberRoadRandom + 1, farthest = 0;
+		mover.SetActive(true);
+		for (int speed = 3; speed < 8; speed++)
+		{
+			mover.GetComponent<ObjMove>().SetSpeed(speed);
+			Run.Wait(10.1f);
+			farthest = System.Math.Max(farthest, RoundController.drawPathScript_Lis.FindIndex(d => d.pointMoves_Lis.Contains(mover.transform.position)));
+		}
+		Assert.True(farthest >= secondRoad);
 	}
 
 	[Fact]

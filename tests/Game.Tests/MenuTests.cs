@@ -84,6 +84,10 @@ public class MenuTests
 		Assert.Equal(0, PlayerPrefs.GetInt("Map", 0));
 		Run.Tap("Defense99");
 		Assert.True(Run.Printed("url opened: https://play.google.com/store/apps/details?id=com.DrabeVia.Jump.Jumping.Go"));
+		Run.Find("Title").AddComponent<BoxCollider>();
+		Run.Tap("Title");
+		Assert.Equal(-1, PlayerPrefs.GetInt("Map", -1));
+		Assert.False(Run.Find("SelectMap").GetComponent<Animator>().GetBool("isClose"));
 	}
 
 	static void Escape()
@@ -114,6 +118,13 @@ public class MenuTests
 		Assert.True(Run.Printed("url opened: https://play.google.com/store/apps/dev?id=YOUR_DEVELOPER_ID"));
 		Run.Tap("Yes");
 		Assert.True(Run.Printed("application quit"));
+		// A key held past the 0.3 s throttle is still one press.
+		Vector3 before = Run.Find("PopupQuit").transform.position;
+		Input.SetKey(KeyCode.Escape, true);
+		Run.Wait(0.5f);
+		Input.SetKey(KeyCode.Escape, false);
+		Run.Wait(0.5f);
+		Assert.NotEqual(before, Run.Find("PopupQuit").transform.position);
 	}
 
 	[Fact]
@@ -223,6 +234,13 @@ public class MenuTests
 		Run.Wait(0.5f);
 		Assert.True(flash.color.a <= 0f);
 		Assert.True(Run.Printed("share: https://www.facebook.com/ExampleGamesPage image 1280x720"));
+		// A second tap during the flash runs no flash of its own, so the share still comes.
+		Player.Output.Clear();
+		Run.Tap("TakeScreenShot");
+		Run.Tap("TakeScreenShot");
+		Run.Wait(0.5f);
+		Assert.Single(Player.Output, l => l.StartsWith("share:"));
+		Assert.True(flash.color.a <= 0f);
 		Run.Tap("Leaderboard");
 		Assert.True(Run.Printed("leaderboard shown: " + AdMobLeaderBoard.LEADERBOARD_ID));
 	}

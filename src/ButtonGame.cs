@@ -133,8 +133,8 @@ public class ButtonGame : MonoBehaviour
 		// Slots are unlocked from index 2 up to mIndex, capped at the array length. With mIndex 3
 		// slots 2 and 3 open; with mIndex at or beyond Length - 1 every slot from 2 onward is a
 		// candidate.
-		int num = (mIndex + 1 >= this.objectOpenBuyFireCreaker.Length) ? this.objectOpenBuyFireCreaker.Length : (mIndex + 1);
-		for (int i = 2; i < num; i++)
+		int slotEnd = (mIndex + 1 >= this.objectOpenBuyFireCreaker.Length) ? this.objectOpenBuyFireCreaker.Length : (mIndex + 1);
+		for (int i = 2; i < slotEnd; i++)
 		{
 			// Every slot but the last opens by map index alone; the last slot also needs mIndex >=
 			// mapUnlockFireCracker7.
@@ -363,7 +363,6 @@ public class ButtonGame : MonoBehaviour
 		{
 			this.ShowFullBanner();
 		}
-		yield break;
 	}
 
 	private void OnApplicationPause(bool isPause)
@@ -375,9 +374,6 @@ public class ButtonGame : MonoBehaviour
 			{
 				this.ButtonSetting();
 			}
-		}
-		else
-		{
 		}
 	}
 
@@ -657,7 +653,7 @@ public class ButtonGame : MonoBehaviour
 	{
 	    this.isClickShowFull = true;
 		TutorialVideo.instan.OffAllNote();
-		GameController.instan.AddMoney(0x10c);
+		GameController.instan.AddMoney(268);
 	}
 
 	private void VideoFinishGetHealth()
@@ -671,7 +667,6 @@ public class ButtonGame : MonoBehaviour
 	{
 		// UploadPNG waits for end of frame so ReadPixels captures the fully rendered screen.
 		yield return this.UploadPNG();
-		yield break;
 	}
 
 	private IEnumerator UploadPNG()
@@ -686,7 +681,7 @@ public class ButtonGame : MonoBehaviour
 		int width = Screen.width;
 		int height = Screen.height;
 		Texture2D tex = new Texture2D(width, height, TextureFormat.RGB24, false);
-		tex.ReadPixels(new Rect(0f, 0f, (float)width, (float)height), 0, 0);
+		tex.ReadPixels(new Rect(0f, 0f, width, height), 0, 0);
 		tex.Apply();
 		float speedA = 0.2f;
 		float speedADown = -0.2f;
@@ -711,7 +706,6 @@ public class ButtonGame : MonoBehaviour
 		this.isScreenShot = false;
 		yield return null;
 		UnityEngine.Object.Destroy(tex);
-		yield break;
 	}
 
 	private void OnInviteFriendFace()
@@ -733,22 +727,15 @@ public class ButtonGame : MonoBehaviour
 	private bool checkPackageAppIsPresent(string package)
 	{
 		// Scans every installed package through JNI; this works only on Android.
-		AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject androidJavaObject = @static.Call<AndroidJavaObject>("getPackageManager", new object[0]);
-		AndroidJavaObject androidJavaObject2 = androidJavaObject.Call<AndroidJavaObject>("getInstalledPackages", new object[]
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+		AndroidJavaObject installedPackages = packageManager.Call<AndroidJavaObject>("getInstalledPackages", 0);
+		int packageCount = installedPackages.Call<int>("size");
+		for (int i = 0; i < packageCount; i++)
 		{
-			0
-		});
-		int num = androidJavaObject2.Call<int>("size", new object[0]);
-		for (int i = 0; i < num; i++)
-		{
-			AndroidJavaObject androidJavaObject3 = androidJavaObject2.Call<AndroidJavaObject>("get", new object[]
-			{
-				i
-			});
-			string text = androidJavaObject3.Get<string>("packageName");
-			if (text.CompareTo(package) == 0)
+			string packageName = installedPackages.Call<AndroidJavaObject>("get", i).Get<string>("packageName");
+			if (packageName.CompareTo(package) == 0)
 			{
 				return true;
 			}
@@ -771,7 +758,6 @@ public class ButtonGame : MonoBehaviour
 		// Real-time wait so the highlight still clears while paused.
 		yield return CoroutineUtil.WaitForRealSeconds(0.3f);
 		objButton.GetComponent<SpriteRenderer>().color = this.colorObjDefault;
-		yield break;
 	}
 
 	private void ButtonBack()
@@ -807,7 +793,6 @@ public class ButtonGame : MonoBehaviour
 		}
 		UnityEngine.Time.timeScale = 1f;
 		yield return null;
-		yield break;
 	}
 
 	private void BuyFireCreacker1()
@@ -911,7 +896,7 @@ public class ButtonGame : MonoBehaviour
 		{
 			if (this.textureButtonFly.color == GameController.instan.colorButtonFireNotMoney)
 			{
-				this.textureButtonFly.color = new Color(1f, 1f, 1f);
+				this.textureButtonFly.color = this.colorObjDefault;
 			}
 			this.isFlight = true;
 			this.percentageFireFight = 100;

@@ -23,13 +23,12 @@ public class ButtonDefenseLegend2 : MonoBehaviour {
 	/// Requests the launch intent from the Android package manager. A null intent or an exception
 	/// shows the download prompt instead.
 	/// </summary>
-	void OpenApp(string nameID)
+	void OpenApp(string packageName)
 	{
 		bool fail = false;
-		string packageName = nameID;
-		AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 		AndroidJavaObject launchIntent = null;
 		try {
 			launchIntent = packageManager.Call<AndroidJavaObject>("getLaunchIntentForPackage", packageName);
@@ -39,12 +38,12 @@ public class ButtonDefenseLegend2 : MonoBehaviour {
 		if (fail || launchIntent == null) {
 			obj_YesNoDownLoad.SetActive (true);
 		} else {
-			ca.Call ("startActivity", launchIntent);
+			currentActivity.Call ("startActivity", launchIntent);
 		}
 		// The Java references are released here. launchIntent is released only when it was
 		// obtained.
-		up.Dispose ();
-		ca.Dispose ();
+		unityPlayer.Dispose ();
+		currentActivity.Dispose ();
 		packageManager.Dispose ();
 		if (launchIntent != null) {
 			launchIntent.Dispose ();

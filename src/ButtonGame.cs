@@ -72,7 +72,7 @@ public class ButtonGame : MonoBehaviour
 	/// True while the game runs unpaused by the pause button; ButtonSetting and ButtonFaster do
 	/// nothing while it is false.
 	/// </summary>
-	private bool isPause = true;
+	private bool isRunning = true;
 	private int currentMap;
 	public static bool isClickWave;
 	private int ClickWaveCount;
@@ -93,7 +93,7 @@ public class ButtonGame : MonoBehaviour
 	private int checkClickWhenPause;
 	private RaycastHit hit;
 	private RaycastHit hitBuyFireCreacker;
-	private float t1;
+	private float timeNextEscape;
 	/// <summary>
 	/// True from a screenshot's capture to its share, so a second tap cannot run a flash of its own
 	/// against it.
@@ -237,7 +237,7 @@ public class ButtonGame : MonoBehaviour
 		}
 		// Settings open only while running unpaused, after the tutorial hand is off and before the
 		// game ends.
-		if (GameController.isEndGame || !this.isPause || !GameController.instan.isOffHand)
+		if (GameController.isEndGame || !this.isRunning || !GameController.instan.isOffHand)
 		{
 			return;
 		}
@@ -337,7 +337,7 @@ public class ButtonGame : MonoBehaviour
 		if (UnityEngine.Time.timeScale >= 0.1f)
 		{
 			this.buttonPause.gameObject.GetComponent<UITexture>().mainTexture = this.textureUIButton.textureUIButtonClicked.buttonPauseOff;
-			this.isPause = false;
+			this.isRunning = false;
 			this.checkClickWhenPause = 0;
 			if (this.checkTimePause != null)
 			{
@@ -349,7 +349,7 @@ public class ButtonGame : MonoBehaviour
 		else
 		{
 			this.buttonPause.gameObject.GetComponent<UITexture>().mainTexture = this.textureUIButton.textureUIButtonDefault.buttonPauseOn;
-			this.isPause = true;
+			this.isRunning = true;
 		}
 		this.PauseGame(PauseType.buttonPause);
 	}
@@ -398,7 +398,7 @@ public class ButtonGame : MonoBehaviour
 	{
 		// Double speed is disabled while paused, in settings or after the game ends, or when
 		// EnemyMoveController disallows it.
-		if (GameController.isEndGame || !this.isPause || !EnemyMoveController.instan.isTestTimeScale)
+		if (GameController.isEndGame || !this.isRunning || !EnemyMoveController.instan.isTestTimeScale)
 		{
 			return;
 		}
@@ -435,11 +435,11 @@ public class ButtonGame : MonoBehaviour
 		{
 			return;
 		}
-		// Escape toggles once a press, however long the key is held, and t1 throttles the toggle
-		// to once per 0.1 s of real time.
-		if (Time.realtimeSinceStartup > this.t1 && Input.GetKeyDown(KeyCode.Escape))
+		// Escape toggles once a press, however long the key is held, and timeNextEscape throttles
+		// the toggle to once per 0.1 s of real time.
+		if (Time.realtimeSinceStartup > this.timeNextEscape && Input.GetKeyDown(KeyCode.Escape))
 		{
-			this.t1 = Time.realtimeSinceStartup + 0.1f;
+			this.timeNextEscape = Time.realtimeSinceStartup + 0.1f;
 			if (!this.isSetting)
 			{
 				this.ButtonSetting();
@@ -767,9 +767,9 @@ public class ButtonGame : MonoBehaviour
 		base.StartCoroutine(this.LoadSceneMenu("Menu"));
 	}
 
-	private void DisplayTextSound(GameObject obj, string tex)
+	private void DisplayTextSound(GameObject obj, string text)
 	{
-		obj.GetComponent<TextMesh>().text = string.Empty + tex;
+		obj.GetComponent<TextMesh>().text = string.Empty + text;
 	}
 
 	private IEnumerator LoadSceneMenu(string nameScene)

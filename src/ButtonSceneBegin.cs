@@ -90,9 +90,9 @@ public class ButtonSceneBegin : MonoBehaviour {
 		}
         // Escape is accepted once a press and once per 0.3 s. It toggles the popup between its two
         // positions, and hiding the menu clears any pending map tap.
-        if (Time.time > t1 && Input.GetKeyDown(KeyCode.Escape))
+        if (Time.time > timeNextEscape && Input.GetKeyDown(KeyCode.Escape))
         {
-            t1 = Time.time + 0.3f;
+            timeNextEscape = Time.time + 0.3f;
             if(corPobUpQuit != null)
             {
                 StopCoroutine(corPobUpQuit);
@@ -190,7 +190,7 @@ public class ButtonSceneBegin : MonoBehaviour {
     /// <summary>
     /// Earliest time the next Escape press is accepted.
     /// </summary>
-    float t1;
+    float timeNextEscape;
     private void PlaySoundSingle(AudioClip clip)
     {
         SoundSceneBegin.instan.PlaySingle(clip);

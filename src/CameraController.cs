@@ -90,8 +90,8 @@ public class CameraController : MonoBehaviour {
 	} else if (Input.GetMouseButtonDown(0)) {
 			// Presses that hit a collider through the button camera are left to the UI and do not
 			// set the drag anchor.
-			Ray ray2 = cameraButton.GetComponent<Camera> ().ScreenPointToRay (Input.mousePosition);
-			if (Physics.Raycast (ray2))
+			Ray ray = cameraButton.GetComponent<Camera> ().ScreenPointToRay (Input.mousePosition);
+			if (Physics.Raycast (ray))
 				return;
 			
 		positionMouseDown = cameraZoom.GetComponent<Camera> ().ScreenToWorldPoint (Input.mousePosition);

@@ -21,9 +21,9 @@ public class ControllerSeneBegin : MonoBehaviour {
 	/// </summary>
 	void PosTarget()
 	{
-		int dataPlayer = PlayerPrefs.GetInt("MapMax", 1);
-		objectTarget.transform.position = objectSelectMap.transform.GetChild(dataPlayer-1).transform.position;
-		objectSelectMap.transform.GetChild(dataPlayer-1).gameObject.GetComponent<SpriteRenderer>().sprite = spriteMapTarget;
+		int mapMax = PlayerPrefs.GetInt("MapMax", 1);
+		objectTarget.transform.position = objectSelectMap.transform.GetChild(mapMax-1).transform.position;
+		objectSelectMap.transform.GetChild(mapMax-1).gameObject.GetComponent<SpriteRenderer>().sprite = spriteMapTarget;
 		
 		// Shifts the whole map by the target's horizontal offset so the target node lands at
 		// positionDisplayTarget's x.

@@ -98,39 +98,39 @@ public class CreatMap : MonoBehaviour
 
 	private void Map (int moneyStart, int waveMax, List<FireCreackerParameter> fCracker, List<Enemy1> enemy)
 	{
-		List<FireCreackerParameter> firCCracker = null;
+		List<FireCreackerParameter> fCrackerPlaying = null;
 		List<Enemy1> enemyWave = new List<Enemy1> ();
 
 		enemyWave.Clear ();
 		int i = 1;
-		// Wave 1 buys only level-1 towers from the starting money; firCCracker is null here, so
+		// Wave 1 buys only level-1 towers from the starting money; fCrackerPlaying is null here, so
 		// LiChoseFires creates the list.
-		firCCracker = LiChoseFires ("New", moneyStart, firCCracker, fCracker);
-		enemyWave = LiRandomEnemy(HeartFire(firCCracker), enemy, i);
+		fCrackerPlaying = LiChoseFires ("New", moneyStart, fCrackerPlaying, fCracker);
+		enemyWave = LiRandomEnemy(HeartFire(fCrackerPlaying), enemy, i);
 		WriteFileText (i, enemyWave);
 
 		i = 2;
 		int moneyNext = MoneyTotalEnemy (enemyWave);
 		do {
-			int moneyCurrent = MoneyTotalFireCracker (firCCracker);
+			int moneyCurrent = MoneyTotalFireCracker (fCrackerPlaying);
 			// Budget is start money plus all kill rewards so far, minus the price of every tower
 			// bought; an upgraded tower counts the price of each level up to its own.
 			int MoneyRemain = moneyStart + moneyNext - moneyCurrent;
 
 			// Below 12 towers there is a one-in-three chance to buy new ones; otherwise only
 			// upgrades.
-			if (firCCracker.Count < 12) {
+			if (fCrackerPlaying.Count < 12) {
 				int choice = UnityEngine.Random.Range (0, 3);
 				if (choice == 0) {
-					firCCracker = LiChoseFires ("New", MoneyRemain, firCCracker, fCracker);
+					fCrackerPlaying = LiChoseFires ("New", MoneyRemain, fCrackerPlaying, fCracker);
 				} else {
-					firCCracker = LiChoseFires ("FireCrackerUp", MoneyRemain, firCCracker, fCracker);
+					fCrackerPlaying = LiChoseFires ("FireCrackerUp", MoneyRemain, fCrackerPlaying, fCracker);
 				}
 			} else {
-				firCCracker = LiChoseFires ("FireCrackerUp", MoneyRemain, firCCracker, fCracker);
+				fCrackerPlaying = LiChoseFires ("FireCrackerUp", MoneyRemain, fCrackerPlaying, fCracker);
 			}
 
-			enemyWave = LiRandomEnemy (HeartFire (firCCracker), enemy, i);
+			enemyWave = LiRandomEnemy (HeartFire (fCrackerPlaying), enemy, i);
 			WriteFileText (i, enemyWave);
 			i++;
 			// Rewards from this wave fund the next one, so tower spending lags one wave behind.
@@ -150,19 +150,19 @@ public class CreatMap : MonoBehaviour
 		}
 
 		char[] charSplit1 = { '\n' };
-		string[] lesEnemyWave = enemyWave.Split (charSplit1);
+		string[] lisEnemyWave = enemyWave.Split (charSplit1);
 		// Selection sort of enemy indices in ascending order; the trailing empty piece after the
 		// last newline parses to 0 and sorts first.
-		for (int i = 0; i < lesEnemyWave.Length-1; i++) {
-			for (int j = i + 1; j < lesEnemyWave.Length; j++) {
+		for (int i = 0; i < lisEnemyWave.Length-1; i++) {
+			for (int j = i + 1; j < lisEnemyWave.Length; j++) {
 				int index_i = 1;
 				int index_j = 1;
-				int.TryParse (lesEnemyWave [i], out index_i);
-				int.TryParse (lesEnemyWave [j], out index_j);
+				int.TryParse (lisEnemyWave [i], out index_i);
+				int.TryParse (lisEnemyWave [j], out index_j);
 				if(index_i > index_j)
 				{
-					lesEnemyWave [i] = String.Empty + index_j;
-					lesEnemyWave [j] = String.Empty + index_i;
+					lisEnemyWave [i] = String.Empty + index_j;
+					lisEnemyWave [j] = String.Empty + index_i;
 				}
 			}
 		}
@@ -172,7 +172,7 @@ public class CreatMap : MonoBehaviour
 		for (int i = 1; i <= numberSortEnemy; i++) {
 			int count = 0;
 
-			foreach (var item in lesEnemyWave) {
+			foreach (var item in lisEnemyWave) {
 				if (item.Equals(String.Empty + i)) {
 					count ++;
 				}
@@ -208,15 +208,15 @@ public class CreatMap : MonoBehaviour
 			do {
 				string[] data = allLine [i].Split (charSplit1);
 				if (data.Length >= 2) {
-					int enemy;
-					int.TryParse (data [0], out enemy);
+					int sortEnemy;
+					int.TryParse (data [0], out sortEnemy);
 					int num_enemy;
 					int.TryParse (data [1], out num_enemy);
 					float time_enemy;
 					float.TryParse (data [2], out time_enemy);
 
 					ParameterSortEnemy parEnemyInWave = new ParameterSortEnemy ();
-					parEnemyInWave.enemySort = enemy;
+					parEnemyInWave.enemySort = sortEnemy;
 					parEnemyInWave.numberEnemy = num_enemy;
 					parEnemyInWave.timeAppearEnemy = time_enemy;
 					waveEnemyParameter.Add (parEnemyInWave);
@@ -277,13 +277,12 @@ public class CreatMap : MonoBehaviour
 
 	private FireCreackerParameter FireCrackerLevel (string nameFireCracker, int level, List<FireCreackerParameter> fCracker)
 	{
-		FireCreackerParameter fireCracker = null;
 		foreach (var item in fCracker) {
 			if (item.name == nameFireCracker && item.level == level) {
 				return item;
 			}
 		}
-		return fireCracker;
+		return null;
 	}
 
 	/// <summary>
@@ -400,15 +399,15 @@ public class CreatMap : MonoBehaviour
 
 			// Window of enemy list positions near the wave number, e.g. wave 8 with f 3 allows
 			// positions up to 10 (exclusive in Random.Range).
-			int maxenemInWave = waveCurrent + f;
-			if (maxenemInWave > numberSortEnemy) {
-				maxenemInWave = numberSortEnemy;
+			int maxEnemyInWave = waveCurrent + f;
+			if (maxEnemyInWave > numberSortEnemy) {
+				maxEnemyInWave = numberSortEnemy;
 			}
 
 			int minEnemyInWave = waveCurrent - b;
 			// Keeps the window at least f + b wide, capped by numberSortEnemy.
-			if (minEnemyInWave > maxenemInWave - (f + b)) {
-				minEnemyInWave = maxenemInWave - (f + b);
+			if (minEnemyInWave > maxEnemyInWave - (f + b)) {
+				minEnemyInWave = maxEnemyInWave - (f + b);
 			}
 			if (minEnemyInWave < 0) {
  				minEnemyInWave = 0;
@@ -418,9 +417,9 @@ public class CreatMap : MonoBehaviour
 			if (waveCurrent == 1) {
 				minEnemyInWave = 0;
 				if (heartFireTemp <= 468) {
-					maxenemInWave = 1;
+					maxEnemyInWave = 1;
 				} else if(heartFireTemp <= 860) {
-					maxenemInWave = 2;
+					maxEnemyInWave = 2;
 				}
 			}
 
@@ -429,7 +428,7 @@ public class CreatMap : MonoBehaviour
 			// cannot loop forever.
 			while (heartFireTemp > 50 && count < 100) {
 				count ++;
-				int i = UnityEngine.Random.Range (minEnemyInWave, maxenemInWave);
+				int i = UnityEngine.Random.Range (minEnemyInWave, maxEnemyInWave);
 				if (enemyList [i].heart <= heartFireTemp) {
 					lisSortEnemy.Add (enemyList [i]);
 					heartFireTemp -= enemyList [i].heart;

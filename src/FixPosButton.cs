@@ -17,10 +17,10 @@ public class FixPosButton : MonoBehaviour
 
 	private void SetPos()
 	{
-		foreach (Transform transform in this.button)
+		foreach (Transform buttonTransform in this.button)
 		{
-			transform.SetParent(base.transform);
-			transform.position = new Vector3(transform.position.x, transform.position.y, -20f);
+			buttonTransform.SetParent(base.transform);
+			buttonTransform.position = new Vector3(buttonTransform.position.x, buttonTransform.position.y, -20f);
 		}
 	}
 }

@@ -396,7 +396,7 @@ public class GameController : MonoBehaviour
         return star;
     }
 
-    IEnumerator DisplayStarWin(GameObject objectObject)
+    IEnumerator DisplayStarWin(GameObject starParent)
     {
         yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(1.68f));
         int numberStar = GetStarMap();
@@ -404,7 +404,7 @@ public class GameController : MonoBehaviour
         // A do-while shows at least one star, matching GetStarMap never returning less than 1.
         do
         {
-            objectObject.transform.GetChild(i).gameObject.SetActive(true);
+            starParent.transform.GetChild(i).gameObject.SetActive(true);
             CallSoundSingle(clipStarWin);
             yield return StartCoroutine(CoroutineUtil.WaitForRealSeconds(0.368f));
             i++;

@@ -24,7 +24,7 @@ public class SwipeMap1 : MonoBehaviour {
 	Vector3 thisPos;
 	float yFloat;
 	float xFloat;
-	int touchIndex;
+	int touchCountOld;
 	// Update is called once per frame
 	void Update () 
 	{
@@ -44,9 +44,9 @@ public class SwipeMap1 : MonoBehaviour {
 	{
 		Vector3 mouseWorldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
-		if(Input.touchCount != touchIndex)
+		if(Input.touchCount != touchCountOld)
 		{
-			touchIndex = Input.touchCount;
+			touchCountOld = Input.touchCount;
 			xFloat = mouseWorldPos.x -  selectMapObject.transform.position.x;
 		}
 
@@ -183,9 +183,9 @@ public class SwipeMap1 : MonoBehaviour {
 	{
 		Vector3 mouseWorldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		
-		if(Input.touchCount != touchIndex)
+		if(Input.touchCount != touchCountOld)
 		{
-			touchIndex = Input.touchCount;
+			touchCountOld = Input.touchCount;
 			yFloat = mouseWorldPos.y - selectMapObject.transform.position.y;
 		}
 

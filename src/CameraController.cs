@@ -29,7 +29,7 @@ public class CameraController : MonoBehaviour {
 		boudaryMapY = pixelHeightMap / 200.0f;
 		// Aspect relative to 4:3. At 1920x1080 it is 5760/4320 = 1.33, so a max size of 8 becomes
 		// 6 and the wider view still fits.
-		float aspect = 3f*screenWith / ((float) (screenHeigh*4f));
+		float aspect = 3f*screenWith / (screenHeigh*4f);
 		maxZoomSize /= aspect;
 
 		// Camera input stays blocked for the first 0.1 s.
@@ -125,8 +125,8 @@ public class CameraController : MonoBehaviour {
 			return;
 		// Pinch distances use the button camera, whose size never changes here. This keeps them in
 		// steady units while the zoom camera resizes.
-		Vector3 touchPos1 = (Vector3)cameraButton.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(0).position);
-		Vector3 touchPosCamera1 = (Vector3)cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(0).position);
+		Vector3 touchPos1 = cameraButton.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(0).position);
+		Vector3 touchPosCamera1 = cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(0).position);
 		if (Input.touchCount == 2)
 		{
 			// Ends any one-finger drag, so lifting a finger after a pinch does not jump from the
@@ -134,7 +134,7 @@ public class CameraController : MonoBehaviour {
 			isClickDown = false;
 			if (Input.GetTouch(1).phase == TouchPhase.Began)
 			{
-				Vector3 touchPos2 = (Vector3)cameraButton.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
+				Vector3 touchPos2 = cameraButton.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
 
 				// Baseline distance, taken when the second finger lands.
 				distanTouchBegan = Vector2.Distance (touchPos1, touchPos2);
@@ -142,8 +142,8 @@ public class CameraController : MonoBehaviour {
 			}
 			if (Input.GetTouch(0).phase == TouchPhase.Moved || Input.GetTouch(1).phase == TouchPhase.Moved)
 			{
-				Vector3 touchPos2 = (Vector3)cameraButton.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
-				Vector3 touchPosCamera2 = (Vector3)cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
+				Vector3 touchPos2 = cameraButton.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
+				Vector3 touchPosCamera2 = cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
 
 				Vector3 vectorTouchBegan = (touchPosCamera1 + touchPosCamera2) / 2;
 				Vector3 vectorTouchMove = Vector3.zero;
@@ -181,8 +181,8 @@ public class CameraController : MonoBehaviour {
 					
 					// Sampled again after the resize, so the pan follows the change in the
 					// midpoint under the fingers.
-					Vector3 touchPosCamera3 = (Vector3)cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(0).position);
-					Vector3 touchPosCamera4 = (Vector3)cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
+					Vector3 touchPosCamera3 = cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(0).position);
+					Vector3 touchPosCamera4 = cameraZoom.GetComponent<Camera>().ScreenToWorldPoint(Input.GetTouch(1).position);
 					vectorTouchMove = (touchPosCamera3 + touchPosCamera4) / 2;
 
 

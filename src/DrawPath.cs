@@ -165,8 +165,8 @@ public class DrawPath : MonoBehaviour {
         // Sections equal real point count minus 1. With 4 real points there are 3 sections, and t
         // = 0.5 gives currPt 1 with u 0.5. The clamp makes t = 1 use the last section with u = 1.
         int numSections = pts.Length - 3;
-        int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
-        float u = t * (float)numSections - (float)currPt;
+        int currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
+        float u = t * numSections - currPt;
         
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt + 1];

@@ -184,7 +184,7 @@ public class EnemyMoveController : MonoBehaviour {
 				for (int i = 0; i < callEnmey.numberEnemy; i++) {
 				// random.  Neu turn index > nuber turn map *3 / 4 => danh ngau nhien => if 
 
-					if (turnIndex > (numberTurnInMap*3)/ (float)4)
+					if (turnIndex > (numberTurnInMap*3)/ 4f)
 						roadIndex = Random.Range(0, numberRoadDraw);
 
 						randomRoad = Random.Range(numberRoadRandom *roadIndex , numberRoadRandom * (roadIndex +1));

@@ -123,7 +123,7 @@ public class DrawPath : MonoBehaviour {
 			// Walks back from the second-to-last point until the point lies at least 4.68 units
 			// (in x and y) from the end. It stops at 0 on shorter roads.
 			alarmIndex = lisPointSmoot.Count - 2;
-			while(alarmIndex > 0 && Vector2.Distance((Vector2)lisPointSmoot[alarmIndex] ,(Vector2)lisPointSmoot[lisPointSmoot.Count - 1]) < 4.68f)
+			while(alarmIndex > 0 && Vector2.Distance(lisPointSmoot[alarmIndex] ,lisPointSmoot[lisPointSmoot.Count - 1]) < 4.68f)
 			{
 				alarmIndex--;
 			}

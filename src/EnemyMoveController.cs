@@ -34,7 +34,7 @@ public class EnemyMoveController : MonoBehaviour {
 	private float timeOneEnemyDelay = 0.2f;
 	private float speedTestMobie = 1.268f;
 
-	private System.Collections.Generic.Queue<CallEnemy> queueCallEnemy = new Queue<CallEnemy>();
+	private Queue<CallEnemy> queueCallEnemy = new Queue<CallEnemy>();
 
 	/// <summary>
 	/// Pool indexed as [sort-1, slot].
@@ -133,7 +133,7 @@ public class EnemyMoveController : MonoBehaviour {
 				}
 			}
 			for (int j = 0; j < countEnemyEachMonster; j++) {
-				objEnemy[i, j] = Instantiate(gameObjectMove[i], new Vector3(100, 100, 0), Quaternion.identity) as GameObject;
+				objEnemy[i, j] = Instantiate(gameObjectMove[i], new Vector3(100, 100, 0), Quaternion.identity);
 			}
 		}
 	}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using System.Collections;
 
 public class GameController : MonoBehaviour
 {
@@ -120,7 +119,7 @@ public class GameController : MonoBehaviour
         isEndGame = false;
         // The map prefab array is indexed from zero while the saved map number starts at 1, so map
         // 1 spawns objectMap[0]; a saved value of 0 or below gives a negative index and throws.
-        GameObject map = (GameObject)Instantiate(objectMap[mapIndex - 1], objectMap[mapIndex - 1].transform.position, Quaternion.identity);
+        GameObject map = Instantiate(objectMap[mapIndex - 1], objectMap[mapIndex - 1].transform.position, Quaternion.identity);
 		// The map prefab must contain a direct child named "EnemyMoveController" carrying that
 		// component, or this throws before the rest of Awake runs.
 		enemyMoveControllerScript = map.transform.Find("EnemyMoveController").GetComponent<EnemyMoveController>(); 

@@ -71,7 +71,7 @@ public class RoundController : MonoBehaviour {
 				// Child 0 is the template, and the copies are appended after it.
 				GameObject obj = roadParent_Lis [i].transform.GetChild (0).gameObject;
 				for (int j = 0; j < numberRoadRandom; j++) {
-					GameObject objNew = Instantiate (obj, obj.transform.position, transform.rotation) as GameObject;
+					GameObject objNew = Instantiate (obj, obj.transform.position, transform.rotation);
 					Transform tranPosInRound = objNew.GetComponent <DrawPath> ().tranPosInRoundParent;
 					// Without a waypoint container of at least two points, the copy's own children
 					// are jittered. Otherwise the container is cloned, jittered and assigned to
@@ -83,7 +83,7 @@ public class RoundController : MonoBehaviour {
 							objNew.transform.GetChild (k).position = pos3;
 						}
 					} else {
-						GameObject objPosIn1 = Instantiate (tranPosInRound.gameObject, tranPosInRound.position, tranPosInRound.rotation) as GameObject;
+						GameObject objPosIn1 = Instantiate (tranPosInRound.gameObject, tranPosInRound.position, tranPosInRound.rotation);
 						objPosIn1.transform.SetParent (objNew.transform);
 						for (int k = 0; k < tranPosInRound.childCount; k++) {
 							Vector3 pos3 = objPosIn1.transform.GetChild (k).position;

@@ -477,8 +477,8 @@ public class ButtonGame : MonoBehaviour
 				{
 					// Buttons are matched by GameObject name, so renaming a buy button in the
 					// scene breaks buying it.
-					string name = this.hitBuyFireCreacker.transform.gameObject.name;
-					switch (name)
+					string objName = this.hitBuyFireCreacker.transform.gameObject.name;
+					switch (objName)
 					{
 					case "Button_BuyFireCreacker1":
 						this.BuyFireCreacker1();
@@ -512,8 +512,8 @@ public class ButtonGame : MonoBehaviour
 				Ray ray2 = this.cameraButtonFireCreacker.ScreenPointToRay(UnityEngine.Input.mousePosition);
 				if (Physics.Raycast(ray2, out this.hitBuyFireCreacker))
 				{
-					string name = this.hitBuyFireCreacker.transform.gameObject.name;
-					if (name == this.buttonEndGame.soundNormal)
+					string objName = this.hitBuyFireCreacker.transform.gameObject.name;
+					if (objName == this.buttonEndGame.soundNormal)
 					{
 						if (SoundManager.instan.ControlSoundNormal())
 						{
@@ -526,7 +526,7 @@ public class ButtonGame : MonoBehaviour
 						this.CallSoundPlaySingle(this.clipButton);
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.soundTrack)
+					else if (objName == this.buttonEndGame.soundTrack)
 					{
 						if (SoundManager.instan.ControlSoundTrack())
 						{
@@ -539,12 +539,12 @@ public class ButtonGame : MonoBehaviour
 						this.CallSoundPlaySingle(this.clipButton);
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.back)
+					else if (objName == this.buttonEndGame.back)
 					{
 						this.ButtonBack();
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.nextMap)
+					else if (objName == this.buttonEndGame.nextMap)
 					{
 						// Moves on only if the next map is already unlocked. The saved map index
 						// is bumped and the scene is reloaded.
@@ -556,39 +556,39 @@ public class ButtonGame : MonoBehaviour
 						}
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.restartMission)
+					else if (objName == this.buttonEndGame.restartMission)
 					{
 						this.CallSoundPlaySingle(this.clipButton);
 						base.StartCoroutine(this.LoadSceneMenu("GamePlay"));
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.moreGame)
+					else if (objName == this.buttonEndGame.moreGame)
 					{
 						this.CallSoundPlaySingle(this.clipButton);
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.faceBook)
+					else if (objName == this.buttonEndGame.faceBook)
 					{
 						this.CallSoundPlaySingle(this.clipButton);
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 						this.FacebookMethod();
 					}
-					else if (name == this.buttonEndGame.shareFace)
+					else if (objName == this.buttonEndGame.shareFace)
 					{
 						this.CallSoundPlaySingle(this.clipButton);
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.inviteFace)
+					else if (objName == this.buttonEndGame.inviteFace)
 					{
 						this.CallSoundPlaySingle(this.clipButton);
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 					}
-					else if (name == this.buttonEndGame.takeScreenShot)
+					else if (objName == this.buttonEndGame.takeScreenShot)
 					{
 						base.StartCoroutine(this.StartScreenShot());
 						this.CallSoundPlaySingle(this.clipButton);
 					}
-					else if (name == this.buttonEndGame.rate)
+					else if (objName == this.buttonEndGame.rate)
 					{
 						this.CallSoundPlaySingle(this.clipButton);
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
@@ -597,7 +597,7 @@ public class ButtonGame : MonoBehaviour
 							Application.OpenURL("https://play.google.com/store/apps/details?id=com.DrabeVia.Defense.Legend");
 						}
 					}
-					else if (name == this.buttonEndGame.leaderBoard)
+					else if (objName == this.buttonEndGame.leaderBoard)
 					{
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 						this.CallSoundPlaySingle(this.clipButton);
@@ -606,7 +606,7 @@ public class ButtonGame : MonoBehaviour
 							this.ShowLeaderBoard();
 						}
 					}
-					else if (!GameController.isEndGame && name == this.buttonEndGame.getMoney)
+					else if (!GameController.isEndGame && objName == this.buttonEndGame.getMoney)
 					{
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 						this.CallSoundPlaySingle(this.clipButton);
@@ -624,7 +624,7 @@ public class ButtonGame : MonoBehaviour
 							UnityEngine.Debug.Log("Chua Load Duoc video");
 						}
 					}
-					else if (!GameController.isEndGame && name == this.buttonEndGame.getHealth)
+					else if (!GameController.isEndGame && objName == this.buttonEndGame.getHealth)
 					{
 						this.StateButtonEndGame(this.hitBuyFireCreacker);
 						this.CallSoundPlaySingle(this.clipButton);

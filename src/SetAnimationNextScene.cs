@@ -17,7 +17,7 @@ public class SetAnimationNextScene : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Named handler, apparently meant to be invoked by an animation event.
+	/// Called by the select-map animation's event when its opening clip ends.
 	/// </summary>
 	void FinishAnimationSelectMap()
 	{

@@ -9,7 +9,7 @@ public class SoundWellCome : MonoBehaviour {
 	
 
 	/// <summary>
-	/// Handlers apparently fired by animation events on the welcome panel.
+	/// Called by the welcome panel's animation events.
 	/// </summary>
 	void SoundCloseWellCome()
 	{

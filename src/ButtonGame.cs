@@ -306,10 +306,7 @@ public class ButtonGame : MonoBehaviour
 		}
 		else
 		{
-			if (!pauseType.Equals(this.typePauseOld))
-			{
-				return;
-			}
+			return;
 		}
 		// Time scale below 0.1 counts as paused, so this branch both pauses and resumes.
 		if (UnityEngine.Time.timeScale >= 0.1f)
@@ -440,14 +437,7 @@ public class ButtonGame : MonoBehaviour
 		if (Time.realtimeSinceStartup > this.timeNextEscape && Input.GetKeyDown(KeyCode.Escape))
 		{
 			this.timeNextEscape = Time.realtimeSinceStartup + 0.1f;
-			if (!this.isSetting)
-			{
-				this.ButtonSetting();
-			}
-			else
-			{
-				this.ButtonSetting();
-			}
+			this.ButtonSetting();
 		}
 		if (GameController.isEndGame && Input.GetKeyDown(KeyCode.Escape))
 		{

@@ -28,9 +28,6 @@ namespace UnityEngine
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original) { return Clone.Of(original, null, null); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Clone.Of(original, position, rotation); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Clone.Of(original, null, null); }
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Clone.Of(original, position, rotation); }
 		/// <summary>Queued: the object goes at the end of the frame.</summary>
 		public static void Destroy(Object obj) { if (!IsNull(obj)) Player.destroyQueue.Add(obj); }
@@ -278,7 +275,7 @@ namespace UnityEngine
 	/// </summary>
 	static class Clone
 	{
-		public static Object Of(Object original, Vector3? position, Quaternion? rotation)
+		public static Object Of(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject src = original as GameObject ?? (original as Component).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -288,8 +285,8 @@ namespace UnityEngine
 			{
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			}
-			if (position.HasValue) copy.transform.position = position.Value;
-			if (rotation.HasValue) copy.transform.rotation = rotation.Value;
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			if (copy.activeInHierarchy) Player.AwakeUnder(copy);
 			return map[original];
 		}
